@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Fuego : MonoBehaviour
+{
+    /// <summary>
+    /// Damage applied per particle hit, so total damage scales with particles touching.
+    /// </summary>
+    [SerializeField] private float _damagePower = 0.1f;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    private void OnParticleCollision(GameObject other)
+    {
+        if (other.gameObject.name == "Player")
+        {
+            ((IDamageable)other.gameObject.GetComponent<Player>()).Damage(_damagePower);
+        }
+        else if (other.gameObject.name == "GirlScoutZombie" + "(Clone)")
+        {
+            ((IDamageable)other.gameObject.GetComponent<Zombie>()).Damage(_damagePower);
+        }
+        // Logs every particle hit, including objects that take no damage.
+        Debug.Log("Se esta quemando: " + other.gameObject.name);
+    }
+}
