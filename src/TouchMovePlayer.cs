@@ -148,6 +148,8 @@ public class TouchMovePlayer : MonoBehaviour
 
     private void LookAround() {
 
+        // An upward drag lowers the pitch, which tilts the view up, as in MouseLookPlayer.
+        _cameraPitch -= _lookInput.y;
         _cameraPitch = Mathf.Clamp(_cameraPitch, -90f, 90f);
         _playerCamera.localRotation = Quaternion.Euler(_cameraPitch, 0, 0);
         transform.Rotate(Vector3.up, _lookInput.x);

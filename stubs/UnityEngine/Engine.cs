@@ -47,7 +47,7 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        internal bool live => !destroyed && Engine.objects.Contains(this) && activeInHierarchy;
+        internal bool live => Engine.objects.Contains(this) && activeInHierarchy;
 
         public GameObject(string name)
         {
@@ -101,7 +101,7 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
 
         public void Invoke(string methodName, float time) =>
-            Engine.timers.Add(new Engine.Timer { owner = this, at = Time.time + time, frame = Engine.frame, method = methodName });
+            Engine.timers.Add(new(this, Time.time + time, Engine.frame, null, methodName));
     }
 
     public class WaitForSeconds
@@ -114,14 +114,7 @@ namespace UnityEngine
     /// <summary>What the host calls: the frame step, prefabs and the scene's top-level objects.</summary>
     public static class Engine
     {
-        internal class Timer
-        {
-            public MonoBehaviour owner;
-            public float at;
-            public int frame;
-            public IEnumerator routine;
-            public string method;
-        }
+        internal record Timer(MonoBehaviour owner, float at, int frame, IEnumerator routine, string method);
 
         internal static readonly List<GameObject> objects = new();
         internal static readonly List<Timer> timers = new();
@@ -150,7 +143,7 @@ namespace UnityEngine
             foreach (var agent in Live<AI.NavMeshAgent>()) agent.Move();
             Physics.Step();
             foreach (var t in timers.ToList()) {
-                if (t.owner.destroyed || t.owner.gameObject.destroyed) timers.Remove(t);
+                if (t.owner.destroyed) timers.Remove(t);
                 else if (frame > t.frame && Time.time >= t.at) {
                     timers.Remove(t);
                     if (t.method != null) Call(t.owner, t.method);
@@ -173,7 +166,7 @@ namespace UnityEngine
         {
             if (!routine.MoveNext()) return;
             var wait = routine.Current as WaitForSeconds;
-            timers.Add(new Timer { owner = owner, at = Time.time + (wait?.seconds ?? 0), frame = frame, routine = routine });
+            timers.Add(new(owner, Time.time + (wait?.seconds ?? 0), frame, routine, null));
         }
 
         internal static void Send(GameObject target, string method, params object[] args)
@@ -202,15 +195,7 @@ namespace UnityEngine
             foreach (var c in map.Values.OfType<Component>().Where(c => c is not Transform)) {
                 for (var type = c.GetType(); type != typeof(Component); type = type.BaseType) {
                     foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                        var value = f.GetValue(c);
-                        if (value is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
-                        else if (value is Object[] array) {
-                            var copied = (Object[])array.Clone();
-                            for (int i = 0; i < copied.Length; i++) {
-                                if (copied[i] != null && map.TryGetValue(copied[i], out var part)) copied[i] = part;
-                            }
-                            f.SetValue(c, copied);
-                        }
+                        if (f.GetValue(c) is Object o && map.TryGetValue(o, out var part)) f.SetValue(c, part);
                     }
                 }
             }

@@ -68,15 +68,14 @@ namespace UnityEngine
             return Euler(MathF.Atan2(-forward.y, flat) * 180 / MathF.PI, MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI, 0);
         }
 
+        /// <summary>Plain form: a normalized blend along the shorter way.</summary>
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp(t, 0, 1);
-            float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-            if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-            float angle = MathF.Acos(Math.Min(dot, 1f)), sin = MathF.Sin(angle);
-            float wa = sin < 1e-5f ? 1 - t : MathF.Sin((1 - t) * angle) / sin;
-            float wb = sin < 1e-5f ? t : MathF.Sin(t * angle) / sin;
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+            float u = 1 - t, v = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0 ? -t : t;
+            var q = new Quaternion(a.x * u + b.x * v, a.y * u + b.y * v, a.z * u + b.z * v, a.w * u + b.w * v);
+            float n = MathF.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
         }
 
         internal Quaternion inverse => new(-x, -y, -z, w);
