@@ -114,13 +114,15 @@ namespace UnityEngine
     /// <summary>What the host calls: the frame step, prefabs and the scene's top-level objects.</summary>
     public static class Engine
     {
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
         internal record Timer(MonoBehaviour owner, float at, int frame, IEnumerator routine, string method);
 
         internal static readonly List<GameObject> objects = new();
         internal static readonly List<Timer> timers = new();
         internal static int frame;
 
-        public static IEnumerable<GameObject> Roots() => objects.Where(o => o.transform.parent == null).ToList();
+        public static IEnumerable<GameObject> Roots() => objects.Where(o => o.transform.parent == null);
 
         /// <summary>Keeps an object and its children out of the scene, to be instantiated.</summary>
         public static void KeepAsPrefab(GameObject prefab)
@@ -177,7 +179,7 @@ namespace UnityEngine
         static void Call(MonoBehaviour b, string name, params object[] args)
         {
             for (var type = b.GetType(); type != null; type = type.BaseType) {
-                var m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                var m = type.GetMethod(name, Members);
                 if (m == null) continue;
                 if (m.GetParameters().Length == args.Length) m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
                 return;
@@ -194,7 +196,7 @@ namespace UnityEngine
             // Each reference to a part of the original now points at the copy's own part.
             foreach (var c in map.Values.OfType<Component>().Where(c => c is not Transform)) {
                 for (var type = c.GetType(); type != typeof(Component); type = type.BaseType) {
-                    foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    foreach (var f in type.GetFields(Members)) {
                         if (f.GetValue(c) is Object o && map.TryGetValue(o, out var part)) f.SetValue(c, part);
                     }
                 }
