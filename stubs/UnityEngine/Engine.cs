@@ -162,7 +162,7 @@ namespace UnityEngine
         }
 
         internal static List<T> Live<T>() where T : Component =>
-            objects.Where(o => o.live).SelectMany(o => o.components.OfType<T>()).ToList();
+            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
         internal static void Run(MonoBehaviour owner, IEnumerator routine)
         {
