@@ -43,6 +43,12 @@ public class TouchMovePlayer : MonoBehaviour
 
             Movimiento();
 
+        } else if (!_character.isGrounded) {
+
+            // Without a left finger the player still falls.
+            _movimientoPlayer.y += _gravity * Time.deltaTime;
+            _character.Move(_movimientoPlayer * Time.deltaTime);
+
         }
 
         if (_rightFingerId != -1) {
@@ -56,6 +62,12 @@ public class TouchMovePlayer : MonoBehaviour
     private void Movimiento() {
 
         _isGrounded = _character.isGrounded;
+
+        if (_isGrounded && _movimientoPlayer.y < 0) {
+
+            _movimientoPlayer.y = 0f;
+
+        }
 
         // The offset from where the left finger landed sets the direction. Normalizing drops its
         // length, so any drag moves at full _speed.
@@ -91,6 +103,7 @@ public class TouchMovePlayer : MonoBehaviour
 
                         _leftFingerId = t.fingerId;
                         _moveTouchStartPosition = t.position;
+                        _moveInput = Vector2.zero;
 
                     } else if (t.position.x > _halfScreen && _rightFingerId == -1) {
 
@@ -127,7 +140,8 @@ public class TouchMovePlayer : MonoBehaviour
                     break;
 
                 case TouchPhase.Ended:
-                    // Only Ended frees a finger slot.
+                case TouchPhase.Canceled:
+                    // Ended and Canceled free a finger slot.
                     if (_leftFingerId == t.fingerId) {
 
                         _leftFingerId = -1;

@@ -81,11 +81,21 @@ public class PlayerTests : SceneTest
         Run("touch=0,Ended,700,300");
         Assert.Equal(5f, At("Player").position.x, 2);
         Run("touch=2,Began,400,300");
+        Run("x30 touch=2,Stationary,400,300");
+        Assert.Equal(5f, At("Player").position.x, 2);
         Run("x60 touch=2,Moved,100,300");
         Assert.True(At("Player").position.x < 1);
+        Run("touch=5,Began,1500,300");
+        Run("touch=5,Canceled,1500,300");
         Run("touch=3,Began,1500,300");
         Run("x30 touch=3,Moved,1500,300,6,0");
         Assert.Equal(0.5f, At("Player").forward.x, 2);
+        Run("touch=2,Ended,100,300");
+        Run("Jump touch=4,Began,400,300");
+        Run("touch=4,Ended,400,300");
+        Run("x120");
+        Run("x10 touch=6,Began,400,300");
+        Assert.Equal(0f, At("Player").position.y);
     }
 
     [Fact]
