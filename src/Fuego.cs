@@ -21,15 +21,15 @@ public class Fuego : MonoBehaviour
 
     private void OnParticleCollision(GameObject other)
     {
-        if (other.gameObject.name == "Player")
+        if (other.name == "Player")
         {
-            ((IDamageable)other.gameObject.GetComponent<Player>()).Damage(_damagePower);
+            other.GetComponent<Player>().Damage(_damagePower);
         }
-        else if (other.gameObject.name == "GirlScoutZombie" + "(Clone)")
+        else if (other.name == "GirlScoutZombie(Clone)")
         {
-            ((IDamageable)other.gameObject.GetComponent<Zombie>()).Damage(_damagePower);
+            other.GetComponent<Zombie>().Damage(_damagePower);
         }
         // Logs every particle hit, including objects that take no damage.
-        Debug.Log("Se esta quemando: " + other.gameObject.name);
+        Debug.Log("Se esta quemando: " + other.name);
     }
 }

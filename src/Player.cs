@@ -34,7 +34,7 @@ public class Player : MonoBehaviour, IDamageable
             Health -= damage;
             _health = Health;
 
-            _hitPanel.gameObject.SetActive(true);
+            _hitPanel.SetActive(true);
 
             Invoke("HideHitPanel", 0.3f);
 
@@ -51,7 +51,7 @@ public class Player : MonoBehaviour, IDamageable
 
     private void HideHitPanel() {
 
-        _hitPanel.gameObject.SetActive(false);
+        _hitPanel.SetActive(false);
 
     }
 
