@@ -74,7 +74,7 @@ public class Guardia : Enemy, IDamageable
                 _navMeshAgent.destination = _player.transform.position;
 
                 // The triggers fire only on the change to detected, not on every frame.
-                if (_playerDetectado != true) {
+                if (!_playerDetectado) {
 
                     _playerDetectado = true;
                     _animatorController.SetTrigger("_rifleRun");
@@ -134,11 +134,11 @@ public class Guardia : Enemy, IDamageable
 
             _animatorController.SetTrigger("idle");
 
-            this._indexDestino += 1;
+            _indexDestino += 1;
 
-            if (this._indexDestino >= this._waypointsPatrullaje.Length) {
+            if (_indexDestino >= _waypointsPatrullaje.Length) {
 
-                this._indexDestino = 0;
+                _indexDestino = 0;
 
             }
 
@@ -155,11 +155,11 @@ public class Guardia : Enemy, IDamageable
 
         if (Vector3.Distance(transform.position, _waypointsPatrullaje[_indexDestino].position) <= 0.1f) {
 
-            this._indexDestino += 1;
+            _indexDestino += 1;
 
-            if (this._indexDestino >= this._waypointsPatrullaje.Length) {
+            if (_indexDestino >= _waypointsPatrullaje.Length) {
 
-                this._indexDestino = 0;
+                _indexDestino = 0;
 
             }
 
