@@ -87,9 +87,7 @@ public class Zombie : Enemy, IDamageable
 
             _animatorController.SetTrigger("attack");
 
-            IDamageable _hit = _player.GetComponent<Player>();
-
-            StartCoroutine(AttackRoutine(_hit));
+            StartCoroutine(AttackRoutine(_player.GetComponent<Player>()));
 
         }
 
@@ -109,9 +107,7 @@ public class Zombie : Enemy, IDamageable
 
             _animatorController.SetTrigger("attack");
 
-            IDamageable _hit = _player.GetComponent<Player>();
-
-            StartCoroutine(AttackRoutine(_hit));
+            StartCoroutine(AttackRoutine(_player.GetComponent<Player>()));
 
         }
 
