@@ -53,9 +53,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator SpawnEnemysRoutine() {
 
-        int _currentEnemy = 0;
+        int _currentWave = 0;
 
-        while (_currentEnemy < 4) {
+        while (_currentWave < 4) {
 
             yield return new WaitForSeconds(5);
 
@@ -78,7 +78,7 @@ public class GameManager : MonoBehaviour
 
             }
 
-            _currentEnemy++;
+            _currentWave++;
 
         }
 
